@@ -1,0 +1,1 @@
+<%@ Application Inherits="FenlaTro.MvcApplication" Language="C#" %>

@@ -1,0 +1,7 @@
+namespace FenlaTro.Models
+{
+    public partial class AnhSanPham
+    {
+        public int MaAnh { get; set; }
+    }
+}

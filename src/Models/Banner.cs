@@ -1,0 +1,7 @@
+namespace FenlaTro.Models
+{
+    public partial class Banner
+    {
+        public int MaBanner { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace FenlaTro.Models
+{
+    public class Cart
+    {
+        public string MaSanPham { get; set; }
+        public int SoLuong { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace FenlaTro.Models
+{
+    public partial class sysdiagram
+    {
+        public int diagram_id { get; set; }
+    }
+}
