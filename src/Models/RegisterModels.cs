@@ -24,6 +24,7 @@ namespace FenlaTro.Models
         public string ConfirmPassword { get; set; }
         [Required(ErrorMessage = "Vui lòng nhập {0}")]
         [DataType(DataType.Date)]
+        [DisplayFormat(DataFormatString = "{0:yyyy-MM-dd}", ApplyFormatInEditMode = true)]
         [Display(Name = "Ngày sinh")]
         public DateTime NgaySinh { get; set; }
         [Required(ErrorMessage = "Vui lòng nhập {0}")]
