@@ -63,14 +63,14 @@ namespace FenlaTro.Controllers
             }
             return RedirectToAction("Index");
         }
-        public ActionResult QLSanpham()
+        public ActionResult QLSanpham(int page = 1)
         {
             int count, start, end;
-            List<SanPham> TotalSP = sp.PagingListProduct(sp.GetListProduct(), 1, 5, out count, out start, out end);
+            List<SanPham> TotalSP = sp.PagingListProduct(sp.GetListProduct(), page, 5, out count, out start, out end);
             ViewBag.pageCount = count;
             ViewBag.startPage = start;
             ViewBag.endPage = end;
-            return View(TotalSP);
+            return View("QLSanpham", TotalSP);
         }
         [HttpGet]
         public ActionResult SuaSP(String id)
@@ -86,6 +86,12 @@ namespace FenlaTro.Controllers
             ViewBag.ListBanPhim = new SelectList(db.LoaiBanPhims.ToList(), "MaLoaiBanPhim", "TenLoaiBanPhim");
             ViewBag.ListDM = new SelectList(db.DanhMucSanPhams.ToList(), "MaDanhMuc", "TenDanhMuc");
             return View(m);
+        }
+        [HttpPost]
+        public ActionResult SuaSP(SanPham m)
+        {
+            sp.UpdateProductByID(m.MaSanPham, m);
+            return RedirectToAction("QLSanpham");
         }
         [HttpGet]
         public ActionResult ThemSP()
@@ -167,6 +173,7 @@ namespace FenlaTro.Controllers
                     db.SanPhams.Remove(p);
                     db.SaveChanges();
                 }
+                Session.Remove("ListSanPham");
             }
             return RedirectToAction("QLSanPham");
         }
@@ -353,6 +360,7 @@ namespace FenlaTro.Controllers
                     db.KhachHangs.Remove(p);
                     db.SaveChanges();
                 }
+                Session.Remove("ListND");
             }
             return RedirectToAction("QLNguoiDung");
         }
@@ -409,6 +417,7 @@ namespace FenlaTro.Controllers
                     db.QuanTris.Remove(p);
                     db.SaveChanges();
                 }
+                Session.Remove("ListQT");
             }
             return RedirectToAction("QuanTri");
         }
