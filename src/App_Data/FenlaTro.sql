@@ -39,6 +39,7 @@ INSERT INTO SanPham (MaSanPham, TenSanPham, DonGia, Publish, SPNoiBat, MaDanhMuc
 INSERT INTO SanPham (MaSanPham, TenSanPham, DonGia, Publish, SPNoiBat, MaDanhMuc, AnhDaiDien, MauSac, BaoHanh, PhuKienKemTheo, MoTa) VALUES
 ('TN01', 'Tai nghe Bluetooth Sony', 1500000, 1, 1, 3, '/Images/PhuKien/TaiNghe/TN01.png', 'Đen', '6 tháng', 'Cáp sạc', 'Tai nghe không dây, pin 20 giờ'),
 ('TN02', 'Tai nghe Galaxy Buds', 5000000, 1, 0, 3, '/Images/PhuKien/TaiNghe/TN02.png', 'Trắng', '6 tháng', 'Hộp sạc', 'Tai nghe không dây chống ồn');
-INSERT INTO QuanTri VALUES ('admin', 'admin123', 'Quản trị viên', '1990-01-01 00:00:00', 'admin@fenlatro.vn', '0901234567', 1, '1 Tràng Tiền', '001090000001');
+INSERT INTO QuanTri VALUES ('admin', 'admin123', 'Quản trị viên', '1990-01-01 00:00:00', 'admin@fenlatro.vn', '0901234567', 1, '1 Tràng Tiền', '001090000001'),
+('quanly', 'quanly123', 'Trần Thị B', '1992-02-02 00:00:00', 'quanly@fenlatro.vn', '0907654321', 3, '5 Bạch Đằng', '048092000003');
 INSERT INTO KhachHang VALUES ('khach', '123456', 'Nguyễn Văn A', '1995-05-20 00:00:00', 'khach@fenlatro.vn', '0912345678', 2, '12 Lê Lợi', '079095000002');
 INSERT INTO YKienKhachHang (MaSanPham, TenDangNhapKH, NoiDung, ThoiGian) VALUES ('SS01', 'khach', 'Máy dùng tốt, pin trâu.', '2020-01-15 09:30:00');

@@ -41,16 +41,42 @@ namespace FenlaTro.Tests
             return new HttpClient(new HttpClientHandler { CookieContainer = cookies ?? new CookieContainer() }) { BaseAddress = new Uri(Url) };
         }
 
+        /// <summary>The page's HTML with entities decoded, so that Vietnamese text compares as written.</summary>
         public static string Get(HttpClient c, string path)
         {
-            return c.GetStringAsync(path).Result;
+            return WebUtility.HtmlDecode(c.GetStringAsync(path).Result);
+        }
+
+        /// <summary>The path the browser ends on after redirects.</summary>
+        public static string Final(HttpClient c, string path)
+        {
+            return c.GetAsync(path).Result.RequestMessage.RequestUri.AbsolutePath;
         }
 
         public static string Post(HttpClient c, string path, params string[] fields)
         {
             var form = new List<KeyValuePair<string, string>>();
             for (int i = 0; i < fields.Length; i += 2) form.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
-            return c.PostAsync(path, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+            return WebUtility.HtmlDecode(c.PostAsync(path, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
+        }
+
+        public static string Login(HttpClient c, string user, string password, bool remember = false)
+        {
+            return Post(c, "/Tai_Khoan/Dang_Nhap", "TenDangNhap", user, "MatKhau", password, "GhiNho", remember ? "true,false" : "false");
+        }
+
+        /// <summary>Registers a customer whose user name, email and CMT all derive from id; the password is "matkhau".</summary>
+        public static string Register(HttpClient c, string id, string hoTen = "Khách thử")
+        {
+            return Post(c, "/Tai_Khoan/Dang_Ky", "UserID", id, "Password", "matkhau", "ConfirmPassword", "matkhau", "HoTen", hoTen, "Email", id + "@thu.vn",
+                "NgaySinh", "2000-01-02", "SoDT", "0900000000", "DiaChi", "1 Lê Lợi", "CMT", "cmt" + id, "MaTinh_TP", "1");
+        }
+
+        public static HttpClient Admin()
+        {
+            var c = Client();
+            Post(c, "/Admin/Dang_Nhap", "txtID", "admin", "txtPW", "admin123");
+            return c;
         }
     }
 
