@@ -39,6 +39,7 @@ namespace FenlaTro.Tests
             var detail = Get(c, "/San_Pham/CT_SanPham/THEM01");
             Assert.Contains("Máy THEM01", detail);
             Assert.Contains("2,500,000 VNĐ", detail);
+            Assert.Contains("Máy THEM01", Get(c, "/San_Pham/DM_SanPham/1"));
             Assert.Contains("src=\"/Images/DienThoai/Samsung/THEM01.jpg\"", detail);
             Assert.Equal(picture, c.GetByteArrayAsync("/Images/DienThoai/Samsung/THEM01.jpg").Result);
         }

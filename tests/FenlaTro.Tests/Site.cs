@@ -14,12 +14,14 @@ namespace FenlaTro.Tests
     {
         public const string Url = "http://127.0.0.1:8124";
         readonly Process run;
+        readonly string database;
 
         public Site()
         {
             var root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "run.sh"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            File.Delete(Path.Combine(root, "src/App_Data/FenlaTro.db"));
+            database = Path.Combine(root, "src/App_Data/FenlaTro.db");
+            File.Delete(database);
             run = Process.Start(new ProcessStartInfo("sh", "run.sh 8124") { WorkingDirectory = root, UseShellExecute = false });
             for (var end = DateTime.Now.AddSeconds(120); ; Thread.Sleep(1000))
             {
@@ -33,6 +35,7 @@ namespace FenlaTro.Tests
         {
             Process.Start("kill", run.Id.ToString()).WaitForExit();
             run.WaitForExit();
+            File.Delete(database);
         }
 
         /// <summary>A browser of its own: cookies and session kept between its requests.</summary>
