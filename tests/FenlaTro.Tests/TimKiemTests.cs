@@ -23,6 +23,15 @@ namespace FenlaTro.Tests
         }
 
         [Fact]
+        public void SearchIgnoresLetterCaseButNotAccents()
+        {
+            var c = Client();
+            Assert.Contains("Tìm thấy 5 sản phẩm", Post(c, "/Tim_Kiem", "Search-Input-In-Layout", "galaxy"));
+            Assert.Contains("Tìm thấy 0 sản phẩm", Post(c, "/Tim_Kiem", "Search-Input-In-Layout", "gálaxy"));
+            Assert.Contains("/San_Pham/CT_SanPham/NK01", Get(c, "/Ajax/GetQuickResult?Name=nokia"));
+        }
+
+        [Fact]
         public void SearchByPriceRange()
         {
             var html = Search(Client(), "4000000", "16000000", "", "");
