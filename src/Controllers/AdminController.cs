@@ -13,6 +13,19 @@ namespace FenlaTro.Controllers
         FenlaTroEntities db = new FenlaTroEntities();
         StoredProcedure sp = new StoredProcedure();
 
+        //----Mọi trang quản trị trừ đăng nhập đều cần đăng nhập----//
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            if (Session["Admin"] == null && filterContext.ActionDescriptor.ActionName != "Dang_Nhap")
+                filterContext.Result = RedirectToAction("Dang_Nhap");
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                db.Dispose();
+            base.Dispose(disposing);
+        }
+
         // GET: Admin  
         public ActionResult Index()
         {

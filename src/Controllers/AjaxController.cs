@@ -57,6 +57,8 @@ namespace FenlaTro.Controllers
         public JsonResult GetPhoneByID(string ID_SP)
         {
             var p = sp.GetProductByID(ID_SP);
+            if (p == null)
+                return Json(null, JsonRequestBehavior.AllowGet);
             string NULL = "Không";
             string JackAudio = NULL,
                     LoaNgoai = NULL,
@@ -168,13 +170,15 @@ namespace FenlaTro.Controllers
         [HttpGet]
         public ActionResult Gui_Binh_Luan(string txt, string ID_SP)
         {
-            sp.AddComment(txt, ID_SP, Session["User"].ToString());
+            if (Session["User"] != null)
+                sp.AddComment(txt, ID_SP, Session["User"].ToString());
             return PartialView("Binh_Luan", sp.GetListCommentOfProductByID(ID_SP));
         }
         [HttpGet]
         public ActionResult Xoa_Binh_Luan(int ID_Cmt, string ID_SP)
         {
-            sp.DeleteComment(ID_Cmt);
+            if (Session["User"] != null && sp.GetListCommentOfProductByID(ID_SP).Any(m => m.MaYKien == ID_Cmt && m.TenDangNhapKH == Session["User"].ToString()))
+                sp.DeleteComment(ID_Cmt);
             return PartialView("Binh_Luan", sp.GetListCommentOfProductByID(ID_SP));
         }
         //--------------- Lưu Cookie -------------//

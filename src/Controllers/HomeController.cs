@@ -12,6 +12,12 @@ namespace FenlaTro.Controllers
         {
             return View(db);
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                db.Dispose();
+            base.Dispose(disposing);
+        }
         public ActionResult Gioi_Thieu()
         {
             

@@ -161,7 +161,8 @@ namespace FenlaTro.Controllers
                 }
                 catch
                 {
-
+                    TempData["ToastEnable"] = true;
+                    TempData["Message"] = "Cập nhật giỏ hàng không thành công!";
                 }
                 
                 return RedirectToAction("Gio_Hang");
@@ -176,8 +177,8 @@ namespace FenlaTro.Controllers
         //Delete item in Cart
         public ActionResult Xoa_SP_GH(string ID)
         {
-            var LstCart = (List<Cart>)Session["Cart"];
-            var Item = LstCart.First( m => m.MaSanPham.Equals(ID) );
+            var LstCart = (List<Cart>)Session["Cart"] ?? new List<Cart>();
+            var Item = LstCart.FirstOrDefault( m => m.MaSanPham.Equals(ID) );
             LstCart.Remove(Item);
             if (Session["User"] != null)
             {
@@ -229,7 +230,7 @@ namespace FenlaTro.Controllers
                 string CMT = Fc["CMT"];
                 string SDT = Fc["SDT"];
                 string DiaChi = Fc["DiaChi"];
-                if (HoTen != "" && Email != "" && CMT != "" && SDT != "" && DiaChi != "")
+                if (Cart != null && Cart.Count > 0 && !string.IsNullOrEmpty(HoTen) && !string.IsNullOrEmpty(Email) && !string.IsNullOrEmpty(CMT) && !string.IsNullOrEmpty(SDT) && !string.IsNullOrEmpty(DiaChi))
                 {
                     int DatHangID = sp.CreateBillByInfo(HoTen, Email, CMT, SDT, DiaChi);
                     foreach (Cart Item in Cart)

@@ -246,7 +246,7 @@ namespace FenlaTro.Models
             p.MaTrangThai = 1;
             db.PhieuDatHangs.Add(p);
             db.SaveChanges();
-            return db.PhieuDatHangs.Max(m => m.MaPhieuDatHang);
+            return p.MaPhieuDatHang;
         }
 
         public int CreateBillByInfo(String name, String email, String id, String phone, String address)
@@ -261,7 +261,7 @@ namespace FenlaTro.Models
             p.DiaChi = address;
             db.PhieuDatHangs.Add(p);
             db.SaveChanges();
-            return db.PhieuDatHangs.Max(m => m.MaPhieuDatHang);
+            return p.MaPhieuDatHang;
         }
 
         public void AddItemCartToBill(int bill_id, Cart p)
@@ -387,7 +387,7 @@ namespace FenlaTro.Models
 
         public void DeleteProductByID(String id)
         {
-            SanPham p = GetProductByID(id);
+            SanPham p = db.SanPhams.Where(m => m.MaSanPham.Equals(id)).FirstOrDefault();
             db.SanPhams.Remove(p);
             db.SaveChanges();
         }

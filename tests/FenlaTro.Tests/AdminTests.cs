@@ -28,6 +28,7 @@ namespace FenlaTro.Tests
             Assert.Equal("/Admin/Dang_Nhap", Final(c, "/Admin"));
             Assert.Contains("Quản trị (admin)", Post(c, "/Admin/Dang_Nhap", "txtID", "admin", "txtPW", "admin123"));
             Assert.Equal("/Admin/Dang_Nhap", Final(c, "/Admin/Dang_Xuat"));
+            Assert.Equal("/Admin/Dang_Nhap", Final(c, "/Admin/QLNguoiDung"));
         }
 
         [Fact]
@@ -73,6 +74,7 @@ namespace FenlaTro.Tests
             Get(c, "/Admin/DeleteMulti");
             Assert.Equal(Count(before, "Sản phẩm") - 2, Count(Get(c, "/Admin"), "Sản phẩm"));
             Assert.Equal("/", Final(c, "/San_Pham/CT_SanPham/CHON01"));
+            Get(c, "/Admin/PublishMulti");
         }
 
         static int Count(string adminIndex, string what)
@@ -118,6 +120,7 @@ namespace FenlaTro.Tests
             Assert.Contains("/Tai_Khoan\">xoakh</a>", Login(Client(), "xoakh", "mk2"));
             Post(c, "/Admin/NDCheckItem", "ID", "xoakh");
             Assert.DoesNotContain("xoakh", Get(c, "/Admin/NDDeleteMulti"));
+            Get(c, "/Admin/NDDeleteMulti");
         }
 
         [Fact]
@@ -131,6 +134,7 @@ namespace FenlaTro.Tests
             Assert.Contains("Quản trị (quanly)", Post(Client(), "/Admin/Dang_Nhap", "txtID", "quanly", "txtPW", "ql2"));
             Post(c, "/Admin/QTCheckItem", "ID", "quanly");
             Assert.DoesNotContain("quanly", Get(c, "/Admin/QTDeleteMulti"));
+            Get(c, "/Admin/QTDeleteMulti");
         }
     }
 }

@@ -99,6 +99,7 @@ namespace FenlaTro.Tests
             Assert.Contains("Máy đẹp quá", list);
             var id = Regex.Match(list, @"ID_Cmt=(\d+)").Groups[1].Value;
             Assert.Contains("Máy đẹp quá", Get(c, "/San_Pham/CT_SanPham/SS02"));
+            Assert.Contains("Máy đẹp quá", Get(Client(), "/Ajax/Xoa_Binh_Luan?ID_SP=SS02&ID_Cmt=" + id));
             Assert.DoesNotContain("Máy đẹp quá", Get(c, "/Ajax/Xoa_Binh_Luan?ID_SP=SS02&ID_Cmt=" + id));
         }
 

@@ -83,9 +83,11 @@ namespace FenlaTro.Tests
             var c = Client();
             Get(c, "/San_Pham/Dat_Hang/NK01");
             Assert.Contains("Nhập thông tin chưa đầy đủ", Post(c, "/Tai_Khoan/Gui_Don?User=false", "HoTen", "Khách lạ", "Email", "", "CMT", "1", "SDT", "1", "DiaChi", "1"));
+            Assert.Contains("Nhập thông tin chưa đầy đủ", Post(c, "/Tai_Khoan/Gui_Don?User=false", "HoTen", "Khách lạ"));
             Assert.Contains("Nokia 3310", Get(c, "/Tai_Khoan/Gio_Hang"));
             Assert.Contains("Gửi đơn đặt hàng thành công", Post(c, "/Tai_Khoan/Gui_Don?User=false", "HoTen", "Khách lạ", "Email", "la@thu.vn", "CMT", "1", "SDT", "1", "DiaChi", "1"));
             Assert.Contains("Giỏ hàng rỗng", Get(c, "/Tai_Khoan/Gio_Hang"));
+            Assert.Contains("Nhập thông tin chưa đầy đủ", Post(Client(), "/Tai_Khoan/Gui_Don?User=false", "HoTen", "Khách lạ", "Email", "la@thu.vn", "CMT", "1", "SDT", "1", "DiaChi", "1"));
         }
 
         [Fact]
