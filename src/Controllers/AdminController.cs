@@ -229,7 +229,7 @@ namespace FenlaTro.Controllers
             }
 
             Item CheckedItem = new Item { ItemID = ID };
-            ListItem.CheckBoxItemChage(CheckedItem);
+            ListItem.CheckBoxItemChange(CheckedItem);
             Session["ListSanPham"] = ListItem;
             return Json(true);
         }
@@ -331,7 +331,7 @@ namespace FenlaTro.Controllers
             }
 
             Item CheckedItem = new Item { ItemID = ID };
-            ListItem.CheckBoxItemChage(CheckedItem);
+            ListItem.CheckBoxItemChange(CheckedItem);
             Session["ListDMSP"] = ListItem;
             return Json(true);
         }
@@ -388,7 +388,7 @@ namespace FenlaTro.Controllers
             }
 
             Item CheckedItem = new Item { ItemID = ID };
-            ListItem.CheckBoxItemChage(CheckedItem);
+            ListItem.CheckBoxItemChange(CheckedItem);
             Session["ListND"] = ListItem;
             return Json(true);
         }
@@ -445,7 +445,7 @@ namespace FenlaTro.Controllers
             }
 
             Item CheckedItem = new Item { ItemID = ID };
-            ListItem.CheckBoxItemChage(CheckedItem);
+            ListItem.CheckBoxItemChange(CheckedItem);
             Session["ListQT"] = ListItem;
             return Json(true);
         }

@@ -59,19 +59,19 @@ namespace FenlaTro.Controllers
             var p = sp.GetProductByID(ID_SP);
             if (p == null)
                 return Json(null, JsonRequestBehavior.AllowGet);
-            string NULL = "Không";
-            string JackAudio = NULL,
-                    LoaNgoai = NULL,
-                    EDGE = NULL,
-                    GPRS = NULL,
-                    C3G = NULL,
-                    GPS = NULL,
-                    Bluetooth = NULL,
-                    Wifi = NULL,
-                    HongNgoai = NULL,
-                    Radio = NULL,
-                    HoTroJava = NULL,
-                    HoTroNhieuSim = NULL;
+            string Khong = "Không";
+            string JackAudio = Khong,
+                    LoaNgoai = Khong,
+                    EDGE = Khong,
+                    GPRS = Khong,
+                    C3G = Khong,
+                    GPS = Khong,
+                    Bluetooth = Khong,
+                    Wifi = Khong,
+                    HongNgoai = Khong,
+                    Radio = Khong,
+                    HoTroJava = Khong,
+                    HoTroNhieuSim = Khong;
             if (p.JackAudio == true)
                 JackAudio = "Có";
             if (p.LoaNgoai == true)

@@ -37,10 +37,10 @@ namespace FenlaTro.Models
         /// returns true. Single throws if two entries share an ID, which only the ListItem setter
         /// can cause.
         /// </summary>
-        public bool CheckBoxItemChage(Item itemcheck)
+        public bool CheckBoxItemChange(Item itemcheck)
         {
-            bool CheckExit = ListItem.Any(x => x.ItemID == itemcheck.ItemID);
-            if (CheckExit)
+            bool CheckExist = ListItem.Any(x => x.ItemID == itemcheck.ItemID);
+            if (CheckExist)
             {
                 var getitem = ListItem.Single(m=>m.ItemID == itemcheck.ItemID);
                 ListItem.Remove(getitem);

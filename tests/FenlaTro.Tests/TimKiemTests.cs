@@ -135,9 +135,9 @@ namespace FenlaTro.Tests
         public void CheckBoxItemChangeTogglesById()
         {
             var select = new SelectMulti();
-            select.CheckBoxItemChage(new Item { ItemID = "SS01" });
-            select.CheckBoxItemChage(new Item { ItemID = "SS02" });
-            select.CheckBoxItemChage(new Item { ItemID = "SS01" });
+            select.CheckBoxItemChange(new Item { ItemID = "SS01" });
+            select.CheckBoxItemChange(new Item { ItemID = "SS02" });
+            select.CheckBoxItemChange(new Item { ItemID = "SS01" });
             Assert.Equal("SS02", select.ListItem.Single().ItemID);
         }
     }
