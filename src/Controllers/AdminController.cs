@@ -161,7 +161,7 @@ namespace FenlaTro.Controllers
             db.SaveChanges();
             if (Files != null && Files.ContentLength > 0)
             {
-                string ma = m.MaSanPham.ToString();
+                string ma = m.MaSanPham;
                 string loai = sp.getDMSPbyId(m.MaDanhMuc.Value).LoaiDanhMuc.TenLoaiDanhMuc;
                 string DM = sp.getDMSPbyId(m.MaDanhMuc.Value).Folder;
                 if (loai == "Điện thoại")

@@ -52,8 +52,8 @@ namespace FenlaTro.Controllers
             else
             {
                 ViewBag.CatalogID = CatalogID;
-                // Catalogs are listed for the chosen type, with 0 when no type was given. Line 49
-                // uses the same 0 when no catalog is chosen.
+                // Catalogs are listed for the chosen type, with 0 when no type was given. The branch
+                // above uses the same 0 when no catalog is chosen.
                 ViewBag.CatalogLists = new SelectList(sp.GetListCatalogByTypeID(CatalogTypeID ?? 0), "MaDanhMuc", "TenDanhMuc", CatalogID);
             }
 

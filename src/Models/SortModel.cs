@@ -48,63 +48,53 @@ namespace FenlaTro.Models
         /// </summary>
         public List<SanPham> GetSortedProduct()
         {
-            List<SanPham> result;
             try
             {
                 if (Ascending)
                 {
                     if (Type == 1)
                     {
-                        result = SanPhams.OrderBy(m => m.DonGia).ToList();
-                        return result;
+                        return SanPhams.OrderBy(m => m.DonGia).ToList();
                     }
                     else if (Type == 2)
                     {
                         // A product with a null DanhMucSanPham throws here, and the catch then
                         // returns the list unsorted.
-                        result = SanPhams.OrderBy(m => m.DanhMucSanPham.TenDanhMuc).ToList();
-                        return result;
+                        return SanPhams.OrderBy(m => m.DanhMucSanPham.TenDanhMuc).ToList();
                     }
                     else if (Type == 3)
                     {
-                        result = SanPhams.OrderBy(m => m.NgayPhatHanh).ToList();
-                        return result;
+                        return SanPhams.OrderBy(m => m.NgayPhatHanh).ToList();
                     }
                     else if (Type == 4)
                     {
-                        result = SanPhams.OrderBy(m => m.TenSanPham).ToList();
-                        return result;
+                        return SanPhams.OrderBy(m => m.TenSanPham).ToList();
                     }
                 }
                 else
                 {
                     if (Type == 1)
                     {
-                        result = SanPhams.OrderByDescending(m => m.DonGia).ToList();
-                        return result;
+                        return SanPhams.OrderByDescending(m => m.DonGia).ToList();
                     }
                     else if (Type == 2)
                     {
-                        result = SanPhams.OrderByDescending(m => m.DanhMucSanPham.TenDanhMuc).ToList();
-                        return result;
+                        return SanPhams.OrderByDescending(m => m.DanhMucSanPham.TenDanhMuc).ToList();
                     }
                     else if (Type == 3)
                     {
-                        result = SanPhams.OrderByDescending(m => m.NgayPhatHanh).ToList();
-                        return result;
+                        return SanPhams.OrderByDescending(m => m.NgayPhatHanh).ToList();
                     }
                     else if (Type == 4)
                     {
-                        result = SanPhams.OrderByDescending(m => m.TenSanPham).ToList();
-                        return result;
+                        return SanPhams.OrderByDescending(m => m.TenSanPham).ToList();
                     }
                 }
             }
             catch { }
             // Sorted results are new lists, but this path hands back the same SanPhams instance,
             // or null when SanPhams is null.
-            result = SanPhams;
-            return result;
+            return SanPhams;
         }
     }
 }

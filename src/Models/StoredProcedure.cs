@@ -58,9 +58,7 @@ namespace FenlaTro.Models
 
         public List<PhieuDatHang> GetOrdersByUserID(String id)
         {
-            List<PhieuDatHang> order;
-                order = db.PhieuDatHangs.Where(m => m.TenDangNhapKH.Equals(id)).ToList();
-            return order;
+            return db.PhieuDatHangs.Where(m => m.TenDangNhapKH.Equals(id)).ToList();
         }
         
 
@@ -108,9 +106,7 @@ namespace FenlaTro.Models
 
         public void SetStatusOfListProduct(String list_id, bool status)
         {
-            String[] L;
-            L = list_id.Split(',');
-            foreach (String id in L)
+            foreach (String id in list_id.Split(','))
             {
                 SanPham p;
                 p = db.SanPhams.Where(m => m.MaSanPham.Equals(id)).FirstOrDefault();
@@ -363,7 +359,7 @@ namespace FenlaTro.Models
         public RegisterModels GetRegisterModelsByID(String id)
         {
             KhachHang k = GetUserByID(id);
-            RegisterModels result = new Models.RegisterModels()
+            return new RegisterModels()
             {
                 UserID = k.TenDangNhap,
                 HoTen = k.HoTen,
@@ -376,7 +372,6 @@ namespace FenlaTro.Models
                 Password = "******",
                 ConfirmPassword = "******"
             };
-            return result;
         }
 
         public void AddProduct(SanPham p)
